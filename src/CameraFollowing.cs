@@ -72,10 +72,7 @@ public class CameraFollowing : MonoBehaviour
 		changecameratarget=1;
 	}
 	
-	/// <summary>
-	/// Unity calls only methods with its own names, so this one runs only if called from elsewhere.
-	/// </summary>
-	public virtual void FixaedUpdate()
+	public virtual void FixedUpdate()
 	{
 		if(changecameratarget==3)
 		{
