@@ -251,6 +251,7 @@ public static class Program
 			+ "  bullets " + Count("Bullet(Clone)") + ", sparks " + Count("Sparks(Clone)") + "\n"
 			+ "  camera " + Show(GameObject.Find("Main Camera").transform.position) + "\n"
 			+ "  backboard x " + Show(GameObject.Find("BackBoard").transform.position.x)
+			+ ", rim sound " + (GameObject.Find("BackBoard").audio.oneShot ? "played" : "none")
 			+ ", platform angle " + Show(GameObject.Find("Platform").transform.eulerAngles.z)
 			+ ", water offset " + Show(GameObject.Find("Water").renderer.material.mainTextureOffset.x) + "\n";
 	}

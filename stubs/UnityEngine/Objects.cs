@@ -126,7 +126,6 @@ namespace UnityEngine
 		public ConstantForce constantForce { get { return gameObject.constantForce; } }
 		public Collider collider { get { return gameObject.collider; } }
 		public Renderer renderer { get { return gameObject.renderer; } }
-		public ParticleEmitter particleEmitter { get { return gameObject.particleEmitter; } }
 
 		internal Component CopyTo(GameObject owner)
 		{
