@@ -43,7 +43,7 @@ namespace UnityEngine
 			return best < float.MaxValue;
 		}
 
-		static IEnumerable<Collider> Colliders()
+		static List<Collider> Colliders()
 		{
 			return Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider>()).ToList();
 		}
@@ -67,7 +67,7 @@ namespace UnityEngine
 
 		internal static void Step(float dt)
 		{
-			List<Collider> colliders = Colliders().ToList();
+			List<Collider> colliders = Colliders();
 			List<Rigidbody> bodies = colliders.Select(Body).ToList();
 			foreach(Rigidbody body in Engine.objects.Where(o => o.activeInHierarchy && o.rigidbody).Select(o => o.rigidbody).ToList())
 			{
