@@ -82,14 +82,18 @@ namespace UnityEngine
 				body.transform.Rotate(body.spin.x * dt, body.spin.y * dt, body.spin.z * dt);
 				// A body resting on a collider without a Rigidbody does not sink through it.
 				for(int i = 0; i < colliders.Count; i++)
+				{
+					if(bodies[i] != body || colliders[i].isTrigger)
+						continue;
 					for(int j = 0; j < colliders.Count; j++)
-						if(bodies[i] == body && !bodies[j] && !colliders[i].isTrigger && !colliders[j].isTrigger
-							&& Overlap(colliders[i], colliders[j]) && colliders[i].transform.position.y >= colliders[j].max.y)
+						if(!bodies[j] && !colliders[j].isTrigger && Overlap(colliders[i], colliders[j])
+							&& colliders[i].transform.position.y >= colliders[j].max.y)
 						{
 							body.transform.position += new Vector3(0, Math.Max(0, colliders[j].max.y - colliders[i].min.y), 0);
 							if(body.velocity.y < 0)
 								body.velocity = new Vector3(body.velocity.x, 0, body.velocity.z);
 						}
+				}
 			}
 
 			List<Collision> now = new List<Collision>();
