@@ -238,9 +238,8 @@ public class SACV2 : MonoBehaviour
 				Speed += Acceleration;
 			if(Input.GetAxis("Decelerate") != 0)
 				Speed -= Decceleration;
-		  } //End Keyboard If
 		  
-			// These clamps run after either input path.
+			// The mobile path has its own clamps and turning above.
 			if(Speed <= MinSpeed && Grounded && CanBackwards) //No going backwards while on ground!
 				Speed = MinSpeed;
 			if(MinSpeed <= 0 && !CanBackwards)
@@ -273,6 +272,7 @@ public class SACV2 : MonoBehaviour
 				transform.Rotate(0, 0, Input.GetAxis("Turn") * TurnSpeed * Time.deltaTime); // Turn
 				transform.Rotate(Input.GetAxis ("Elevate") * ElevateSpeed * 2 * Time.deltaTime, 0, 0); // Elevate
 			}
+		  } //End Keyboard If
 	   } //End Check for Paused state
 	}
 	

@@ -65,6 +65,9 @@ public class RCTests
 		Program.Run("right 30");
 		Assert.Equal(300, Plane.constantForce.relativeTorque.y);
 		Assert.InRange(Find("BasePlane").eulerAngles.y, 1, 180);
+		Program.Start("spitfire", "forces");
+		Program.Run("150,100 30");
+		Assert.Equal(187.5, Plane.constantForce.relativeTorque.y);
 	}
 
 	[Theory]
