@@ -193,7 +193,7 @@ public class SpadDXIII : MonoBehaviour
             propellerOn.renderer.enabled = true;
             rigidbody.mass = 0.5f;
             wheelR.Rotate(wheelRight.rpm*0.3f,0,0);
-            wheelL.Rotate(wheelRight.rpm*0.3f,0,0);
+            wheelL.Rotate(wheelLeft.rpm*0.3f,0,0);
 
             // Adds 0.005 per frame up to 2, so the climb from 0.2 to 2 takes 360 frames.
             normalizedSpeed += 0.005f;
