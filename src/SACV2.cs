@@ -137,10 +137,9 @@ public class SACV2 : MonoBehaviour
 		if(!IsDoingContrails && Speed > 40)
 			StartCoroutine(DoContrails());
 		
-		float pitch;
 		// For example, Speed 28 gives pitch 1.0. Only Speeds from about 25.2 to 33.6 change the
 		// pitch; outside that range the last pitch stays.
-		pitch = Speed / 28;
+		float pitch = Speed / 28;
 	
 		if(pitch > 0.9f && pitch < 1.2f)
 			this.audio.pitch = pitch;
@@ -210,17 +209,10 @@ public class SACV2 : MonoBehaviour
 			// are scaled by 10, elevate by 2. For example, stick x 0.5 with YawSpeed 30 gives a
 			// yaw torque of 150.
 			if(UseConstantForces) {
-				var YawVar = ThrottleStick.position.x * YawSpeed * 10;
 				Vector3 torque = this.gameObject.constantForce.relativeTorque;
-				torque.y = YawVar;
-				this.gameObject.constantForce.relativeTorque = torque;
-				var TurnVar = YawClimbStick.position.x * TurnSpeed * 10;
-				torque = this.gameObject.constantForce.relativeTorque;
-				torque.z = TurnVar;
-				this.gameObject.constantForce.relativeTorque = torque;
-				var ElevateVar = YawClimbStick.position.y * ElevateSpeed * 2;
-				torque = this.gameObject.constantForce.relativeTorque;
-				torque.x = ElevateVar;
+				torque.y = ThrottleStick.position.x * YawSpeed * 10;
+				torque.z = YawClimbStick.position.x * TurnSpeed * 10;
+				torque.x = YawClimbStick.position.y * ElevateSpeed * 2;
 				this.gameObject.constantForce.relativeTorque = torque;
 			}
 			else {
@@ -253,17 +245,10 @@ public class SACV2 : MonoBehaviour
 			
 			//move the plane based on input
 			if(UseConstantForces) {
-				var YawVarr = Input.GetAxis("Yaw") * YawSpeed * 10;
 				Vector3 torque = this.gameObject.constantForce.relativeTorque;
-				torque.y = YawVarr;
-				this.gameObject.constantForce.relativeTorque = torque;
-				var TurnVarr = Input.GetAxis ("Turn") * TurnSpeed * 10;
-				torque = this.gameObject.constantForce.relativeTorque;
-				torque.z = TurnVarr;
-				this.gameObject.constantForce.relativeTorque = torque;
-				var ElevateVarr = Input.GetAxis ("Elevate") * ElevateSpeed * 2;
-				torque = this.gameObject.constantForce.relativeTorque;
-				torque.x = ElevateVarr;
+				torque.y = Input.GetAxis("Yaw") * YawSpeed * 10;
+				torque.z = Input.GetAxis ("Turn") * TurnSpeed * 10;
+				torque.x = Input.GetAxis ("Elevate") * ElevateSpeed * 2;
 				this.gameObject.constantForce.relativeTorque = torque;
 			}
 			else {
