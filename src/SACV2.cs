@@ -43,7 +43,7 @@ public class SACV2 : MonoBehaviour
 	private bool HasCrashed = false;
 	private bool WheelsFirst = false;
 	public float Speed;
-	private string NameCol;
+	private string PartTag;
 	private object c;
 	private Transform DestroyedPart;
 	private bool ControlLost;
@@ -342,7 +342,7 @@ public class SACV2 : MonoBehaviour
 			yield break;
 		
 		foreach (ContactPoint contact in collision.contacts) {
-			NameCol = contact.thisCollider.tag;
+			PartTag = contact.thisCollider.tag;
 			
 			// Water is tested by collider name before the part tags, so water always counts as a
 			// water crash.
@@ -351,12 +351,12 @@ public class SACV2 : MonoBehaviour
 				yield break;
 			}
 			
-			if(NameCol == "Plane" && collision.collider.name != "Water") { //If the fuselage hit or (plane is above water and another part has collided, crash!)
+			if(PartTag == "Plane" && collision.collider.name != "Water") { //If the fuselage hit or (plane is above water and another part has collided, crash!)
 				Crashed( false ); //not hitting the water
 				yield break;
 			}
 			
-			if(NameCol == "Wheel" && collision.collider.name != "Water") { //If the plane landed on wheels, we are landed!
+			if(PartTag == "Wheel" && collision.collider.name != "Water") { //If the plane landed on wheels, we are landed!
 				Landed();
 				yield break;
 			}
