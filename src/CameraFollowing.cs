@@ -135,10 +135,9 @@ public class CameraFollowing : MonoBehaviour
 			
 			// Yaw is pinned to 220 degrees every frame, so currentRotationAngle is 220 plus b and
 			// ignores the target's turning.
-			float temp=220;
-			Vector3 tempy = transform.eulerAngles;
-			tempy.y = temp;
-			transform.eulerAngles = tempy;
+			Vector3 angles = transform.eulerAngles;
+			angles.y = 220;
+			transform.eulerAngles = angles;
 			currentRotationAngle=transform.eulerAngles.y+b;
 			
 			currentHeight = transform.position.y;
@@ -158,9 +157,9 @@ public class CameraFollowing : MonoBehaviour
 			
 			
 			// Set the height of the camera
-			Vector3 phtempy = transform.position ;
-			phtempy.y = currentHeight;
-			transform.position = phtempy;
+			Vector3 position = transform.position ;
+			position.y = currentHeight;
+			transform.position = position;
 			
 			
 			// Always look at the target
@@ -177,10 +176,9 @@ public class CameraFollowing : MonoBehaviour
 			
 			
 			// Pinned yaw of 300 degrees; with b of 40 in framing 2 the orbit angle is 340.
-			float temp=300;
-			Vector3 tempy =transform.eulerAngles;
-			tempy.y = temp;
-			transform.eulerAngles = tempy;
+			Vector3 angles =transform.eulerAngles;
+			angles.y = 300;
+			transform.eulerAngles = angles;
 			currentRotationAngle=transform.eulerAngles.y+b;
 			
 			
@@ -201,10 +199,10 @@ public class CameraFollowing : MonoBehaviour
 			
 			
 			// Set the height of the camera
-			Vector3 tempy1 = transform.position ;
-			tempy1.y = currentHeight;
+			Vector3 position = transform.position ;
+			position.y = currentHeight;
 			
-			transform.position = tempy1 ;
+			transform.position = position ;
 			
 			
 			// Always look at the target
