@@ -16,10 +16,10 @@ public class Shooter : MonoBehaviour
 		//when gun is done cooling down after the last shot, allow player to fire another shot if they hold down button
 		if(Input.GetButton("Shooter")) {
 			this.audio.Play();
-			GameObject obj = (GameObject)Instantiate(ShotParticles, transform.position, transform.rotation);
+			GameObject flash = (GameObject)Instantiate(ShotParticles, transform.position, transform.rotation);
 			// The flash is parented so it follows the gun. The bullet is not, so it flies on its
 			// own.
-			obj.transform.parent = transform;
+			flash.transform.parent = transform;
 			Instantiate(BulletPrefab, transform.position, transform.rotation); //Instantiate the bullet
 		}
 	}
