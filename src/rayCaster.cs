@@ -9,7 +9,7 @@ public class rayCaster : MonoBehaviour
 
 	public virtual void Update()
 	{
-		RaycastHit hit = new RaycastHit();
+		RaycastHit hit;
 		// Keeps the last measured value when the downward ray hits nothing, so it starts at 8
 		// until the first hit.
 		if (Physics.Raycast(transform.position, -Vector3.up, out hit))
